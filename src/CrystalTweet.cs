@@ -93,17 +93,18 @@ namespace CRUFL_GaldaDex
 
             /// <summary>
             /// Tokens are read from the registry once and cached statically, so later registry
-            /// edits take effect only in a new process.
+            /// edits take effect only in a new process. A read that throws caches nothing.
             /// </summary>
             public static OAuthTokens FetchToken()
             {
                 if (twitterToken == null)
                 {
-                    twitterToken = new OAuthTokens();
-                    twitterToken.AccessToken = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Northwind Labs", "Token", "").ToString();
-                    twitterToken.AccessTokenSecret = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Northwind Labs", "TokenSecret", "").ToString();
-                    twitterToken.ConsumerKey = "YOUR_CONSUMER_KEY";
-                    twitterToken.ConsumerSecret = "YOUR_CONSUMER_SECRET";
+                    OAuthTokens tokens = new OAuthTokens();
+                    tokens.AccessToken = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Northwind Labs", "Token", "").ToString();
+                    tokens.AccessTokenSecret = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Northwind Labs", "TokenSecret", "").ToString();
+                    tokens.ConsumerKey = "YOUR_CONSUMER_KEY";
+                    tokens.ConsumerSecret = "YOUR_CONSUMER_SECRET";
+                    twitterToken = tokens;
                 }
 
                 return twitterToken;
